@@ -1,0 +1,6 @@
+public class ScreenBase : UnityEngine.MonoBehaviour {
+
+	public virtual void Show(){
+		gameObject.SetActive(true);
+	}
+}
