@@ -244,18 +244,19 @@ namespace UnityEngine {
 
 		// Awake, OnEnable and OnDisable follow whether each component's object is active in the hierarchy.
 		internal static void Sync(GameObject g) {
-			foreach (Component c in g.components.ToArray()) {
-				bool on = g.activeInHierarchy;
-				if (c.on == on) continue;
-				c.on = on;
-				if (on && !c.awake) {
-					c.awake = true;
-					c.Call("Awake");
-				}
-				if (!on) routines.RemoveAll(r => r.owner == c);
-				c.Call(on ? "OnEnable" : "OnDisable");
-			}
+			foreach (Component c in g.components.ToArray()) Turn(c, g.activeInHierarchy);
 			foreach (Transform t in g.transform.children.ToArray()) Sync(t.gameObject);
+		}
+
+		static void Turn(Component c, bool on) {
+			if (c.on == on) return;
+			c.on = on;
+			if (on && !c.awake) {
+				c.awake = true;
+				c.Call("Awake");
+			}
+			if (!on) routines.RemoveAll(r => r.owner == c);
+			c.Call(on ? "OnEnable" : "OnDisable");
 		}
 
 		static void Kill(Object o) {
@@ -263,8 +264,7 @@ namespace UnityEngine {
 			if (o is Component c) {
 				c.destroyed = true;
 				c.gameObject.components.Remove(c);
-				if (c.on) c.Call("OnDisable");
-				routines.RemoveAll(r => r.owner == c);
+				Turn(c, false);
 				return;
 			}
 			GameObject g = (GameObject)o;
