@@ -53,7 +53,7 @@ public static class Program {
 		return "tapped a " + what;
 	}
 
-	static MapLevel[] Levels() => UIController.instance.map.conteiner.GetComponentsInChildren<MapLevel>();
+	public static MapLevel[] Levels() => UIController.instance.map.conteiner.GetComponentsInChildren<MapLevel>();
 
 	static string Look() {
 		string text = "title: " + GameObject.Find("Title").GetComponent<Text>().text + ", logo: " + GameObject.Find("Logo").GetComponent<SpriteRenderer>().sprite.name;

@@ -19,7 +19,7 @@ public class GameTests {
 	}
 
 	static Transform[] Items() => Game.GetComponentsInChildren<Transform>().Where(t => t != Game.transform).ToArray();
-	static MapLevel Level(int index) => UI.map.conteiner.GetComponentsInChildren<MapLevel>().Single(l => l.levelIndex == index);
+	static MapLevel Level(int index) => Program.Levels().Single(l => l.levelIndex == index);
 	static int Stars(int index) => Level(index).stars.Count(star => star.activeSelf);
 
 	// Plays level 1, tapping balloons until the score is reached, to its game over screen.
@@ -130,7 +130,7 @@ public class GameTests {
 
 	[Fact]
 	public void MapStartsUnlockedLevelsKeepsTheBestStarsAndUnlocksTheNextLevel() {
-		Assert.Equal(50, UI.map.conteiner.GetComponentsInChildren<MapLevel>().Length);
+		Assert.Equal(50, Program.Levels().Length);
 		Assert.True(Level(0).button.gameObject.activeSelf);
 		Assert.True(Level(1).lockIcon.activeSelf);
 		Assert.StartsWith("level 2 is locked", Program.Run("level 2"));
@@ -154,7 +154,7 @@ public class GameTests {
 		PlayerPrefs.SetInt("levelStars_+1", 2);
 		Scene.Load();
 		Engine.Step(3);
-		Assert.Equal(53, UI.map.conteiner.GetComponentsInChildren<MapLevel>().Length);
+		Assert.Equal(53, Program.Levels().Length);
 		Assert.Equal(2, Stars(1));
 		Assert.False(Level(3).lockIcon.activeSelf);
 		Assert.False(Level(4).button.gameObject.activeSelf);
