@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections;
-using LegacySystem.IO;
+using System.IO;
 
 /// <summary>
 /// Collects Unity log messages into a shared capped queue and copies them to a UI Text every 0.3
