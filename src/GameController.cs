@@ -115,7 +115,7 @@ public class GameController : UnityEngine.MonoBehaviour {
 
 
 	void SetScore(int value){
-		score = 0;
+		score = value;
 		scoreText.text = score.ToString();
 	}
 

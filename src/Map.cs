@@ -81,7 +81,7 @@ public class Map : UnityEngine.MonoBehaviour {
 
 		// The lock clouds sit at the height of the last, topmost level.
 		lockZoneClouds.SetParent(lastLevel.transform.parent);
-		lockZoneClouds.localPosition = new Vector3(0, lastLevel.transform.localPosition.y, lockZoneClouds.localPosition.z);;
+		lockZoneClouds.localPosition = new Vector3(0, lastLevel.transform.localPosition.y, lockZoneClouds.localPosition.z);
 
 		conteiner.transform.localPosition = Vector3.up * (levelsAmount/2f * itemHeight);
 
