@@ -9,7 +9,7 @@ public class iTween : MonoBehaviour {
 	Vector3 distance;
 	float? y;
 	float time, delay, elapsed, done;
-	bool isLocal, begun;
+	bool isLocal;
 	EaseType easeType;
 
 	public static Hashtable Hash(params object[] args) {
@@ -45,8 +45,8 @@ public class iTween : MonoBehaviour {
 	void Update() {
 		elapsed += Time.deltaTime;
 		if (elapsed < delay) return;
-		if (!begun && y.HasValue) distance = Vector3.up * (y.Value - Position.y);
-		begun = true;
+		if (y.HasValue) distance = Vector3.up * (y.Value - Position.y);
+		y = null;
 		float t = Mathf.Min(1f, (elapsed - delay) / time);
 		if (easeType == EaseType.easeInOutQuart) t = t < 0.5f ? 8 * t * t * t * t : 1 - 8 * (1 - t) * (1 - t) * (1 - t) * (1 - t);
 		Position += distance * (t - done);
