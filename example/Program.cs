@@ -10,11 +10,15 @@ public static class Program {
 	const string Commands = "commands: level N, tap, prize, wait S, lang NAME, look, quit";
 
 	static void Main() {
-		Scene.Load();
-		Engine.Step(Time.deltaTime);
+		Start();
 		System.Console.WriteLine(Commands + "\n" + Status());
 		for (string line; (line = System.Console.ReadLine()) != null && line.Trim() != "quit";)
 			System.Console.WriteLine(Run(line));
+	}
+
+	public static void Start() {
+		Scene.Load();
+		Engine.Step(Time.deltaTime);
 	}
 
 	public static string Run(string line) {

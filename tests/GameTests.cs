@@ -14,8 +14,7 @@ public class GameTests {
 	public GameTests() {
 		PlayerPrefs.DeleteAll();
 		Random.InitState(7);
-		Scene.Load();
-		Engine.Step(Time.deltaTime);
+		Program.Start();
 	}
 
 	static Transform[] Items() => Game.GetComponentsInChildren<Transform>().Where(t => t != Game.transform).ToArray();
@@ -152,7 +151,7 @@ public class GameTests {
 	public void MapRestoresSavedLevelsScrollsToTheOpenedOneAndHidesFarContent() {
 		PlayerPrefs.SetInt("openedLevel", 3);
 		PlayerPrefs.SetInt("levelStars_+1", 2);
-		Scene.Load();
+		Program.Start();
 		Engine.Step(3);
 		Assert.Equal(53, Program.Levels().Length);
 		Assert.Equal(2, Stars(1));
@@ -168,12 +167,10 @@ public class GameTests {
 	public void LanguageIsSavedAndTextsFallBackToTheFirstEntry() {
 		Program.Run("lang French");
 		Assert.Equal("French", PlayerPrefs.GetString("lang"));
-		Scene.Load();
-		Engine.Step(Time.deltaTime);
+		Program.Start();
 		Assert.StartsWith("title: Crevez les ballons, logo: logo_fr", Program.Run("look"));
 		Program.Run("lang Klingon");
-		Scene.Load();
-		Engine.Step(Time.deltaTime);
+		Program.Start();
 		Assert.StartsWith("title: Pop the balloons, logo: logo_en", Program.Run("look"));
 	}
 
